@@ -4,7 +4,6 @@ using Act.Framework.Contacts;
 using Act.Framework.MutableEntities;
 using Act.Framework.Entities;
 using System.ComponentModel;
-using Act.Framework.ComponentModel;
 using Act.Framework.Database;
 namespace Norreren.ActSubSetupButton
 {

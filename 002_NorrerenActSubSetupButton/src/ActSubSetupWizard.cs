@@ -4,7 +4,6 @@ using Act.Framework.CalendarDelegates;
 using Act.Framework.Companies;
 using Act.Framework.Contacts;
 using Act.Framework.CustomEntities;
-using Act.Framework.Data;
 using Act.Framework.Entities;
 using Act.Framework.Groups;
 using Act.Framework.MutableEntities;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Act.Framework.MutableEntities;
-using Act.Framework.ComponentModel;
-using Act.Framework.Shared;
 using Act.Framework;
 
 namespace Norreren.ActSubSetupButton

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Act.Framework.ComponentModel;
 using Act.Framework.Database;
 using Act.Framework.MutableEntities;
 using Act.Framework.Entities;

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using Act.Shared.ComponentModel;
 using Act.UI;
 using Act.Framework;
-using Act.Framework.Interfaces;
 using Act.Framework.Contacts;
 using Act.Framework.Opportunities;
-using Act.Framework.Attributes;
 using Act.Framework.Entities;
 using Act.Framework.MutableEntities;
 

@@ -468,7 +468,7 @@ namespace A4S
                     wc.Headers[HttpRequestHeader.ContentType] = "application/json";
                     // ParseAPIAddress ensures one trailing slash, so "…/act4support" plus
                     // "api/Ticket" gives "…/act4support/api/Ticket".
-                    string api = ParseAPIAddress(@"https://sync.example/act4support");
+                    string api = ParseAPIAddress(System.Configuration.ConfigurationManager.AppSettings["TicketWebApiUrl"] ?? @"https://sync.example/act4support");
                     string actMethod = "api/Ticket?passcode=YOUR_PASSCODE";
                     string strURL = api + actMethod;
                     string retVal = wc.DownloadString(strURL);

@@ -10,9 +10,7 @@ using Act.Framework.MutableEntities;
 using Act.Shared.ComponentModel;
 using Act.Shared.Collections;
 using Act.Framework.Companies;
-using Act.UI.DataAccess;
 using DevExpress.XtraBars;
-using Act.Framework.MServerService;
 
 namespace Norreren.APFWWizard
 {

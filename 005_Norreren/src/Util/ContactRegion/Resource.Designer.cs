@@ -66,7 +66,7 @@ namespace Norreren.Util.ContactRegion {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to KS:CR.Region.
+        ///   Looks up a localized string similar to act-ui://com.act/application/menus/tools/KS:CR.Region.
         /// </summary>
         internal static string URN_Main {
             get {
