@@ -116,7 +116,8 @@ namespace Tests
             };
         }
 
-        /// <summary>A step: acts on the open form of that type.</summary>
+        /// <summary>A step: acts on the open form of that type. The action is posted, so that a
+        /// window it opens leaves the timer free to take the next steps.</summary>
         internal static Func<bool> On<T>(Action<T> action) where T : Form
         {
             return () =>
@@ -124,7 +125,7 @@ namespace Tests
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 if (form == null)
                     return false;
-                action(form);
+                form.BeginInvoke((MethodInvoker)(() => action(form)));
                 return true;
             };
         }
