@@ -79,7 +79,6 @@ namespace Norreren.APFWWizard
             {
                 col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             }
-            dgv.ClearSelection();
         }
 
         private void wizardControl1_SelectedPageChanging(object sender, WizardPageChangingEventArgs e)
