@@ -15,12 +15,7 @@ namespace Act.Shared.ComponentModel
     [AttributeUsage(AttributeTargets.Class)]
     public class CustomControlAttribute : Attribute
     {
-        public CustomControlAttribute(bool isCustomControl)
-        {
-            IsCustomControl = isCustomControl;
-        }
-
-        public bool IsCustomControl { get; private set; }
+        public CustomControlAttribute(bool isCustomControl) { }
     }
 }
 

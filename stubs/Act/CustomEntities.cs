@@ -32,8 +32,6 @@ namespace Act.Framework.CustomEntities
         {
             Table = table;
         }
-
-        public string Name { get { return Table.Name; } }
     }
 
     /// <summary>A list of records that a grid shows with the columns of FieldDescriptors.</summary>
@@ -93,9 +91,10 @@ namespace Act.Framework.CustomEntities
             return Descriptors<CustomEntityFieldDescriptor>();
         }
 
-        public CustomEntityFieldDescriptor GetCustomEntityFieldDescriptor(string name, FieldNameType nameType)
+        /// <summary>By display name, ignoring case; null when there is none.</summary>
+        public CustomEntityFieldDescriptor GetCustomEntityFieldDescriptor(string displayName, FieldNameType nameType)
         {
-            return GetCustomEntityFieldDescriptors().FirstOrDefault(d => string.Equals(nameType == FieldNameType.DisplayName ? d.DisplayName : d.Name, name, StringComparison.OrdinalIgnoreCase));
+            return GetCustomEntityFieldDescriptors().FirstOrDefault(d => string.Equals(d.DisplayName, displayName, StringComparison.OrdinalIgnoreCase));
         }
 
         public T CreateCustomEntity()

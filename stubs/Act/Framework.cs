@@ -26,7 +26,7 @@ namespace Act.Framework
 {
     public enum RecordType { Contact, Company, Group, Opportunity }
 
-    public enum FieldNameType { DisplayName, Name }
+    public enum FieldNameType { DisplayName }
 
     /// <summary>The open database and its managers.</summary>
     public class ActFramework
