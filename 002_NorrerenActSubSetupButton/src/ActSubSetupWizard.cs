@@ -276,10 +276,12 @@ namespace Norreren.ActSubSetupButton
                 col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             }
 
-            // Only active users are offered. CreateActivity matches the chosen text against all
-            // users, not just active ones.
+            // Only active users with a linked contact are offered. CreateActivity matches the chosen
+            // text against all users, not just active ones.
             foreach (User u in _actApp.ActFramework.Users.ActiveUsers)
             {
+                if (u.Contact == null)
+                    continue;
                 cbSched24.Items.Add(u.Contact.ToString());
                 cbSched30.Items.Add(u.Contact.ToString());
                 cbSched10.Items.Add(u.Contact.ToString());
@@ -617,7 +619,7 @@ namespace Norreren.ActSubSetupButton
             // Picks the first user whose contact name matches, ignoring case.
             foreach (User u in _actApp.ActFramework.Users.Users)
             {
-                if (u.Contact.ToString().ToLower() == scheduleWith.ToLower())
+                if (u.Contact != null && u.Contact.ToString().ToLower() == scheduleWith.ToLower())
                 {
                     gScheduleForId = u.ID;
                     break;

@@ -178,7 +178,7 @@ namespace Act.Framework.Users
         internal UserManager(ActFramework framework)
         {
             Users = framework.Db.Document.Root.Elements("user").Select(u => new User((Guid)u.Attribute("id"),
-                framework.Contacts.GetContacts(new[] { (Guid)u.Attribute("contact") }).FirstOrDefault(),
+                framework.Contacts.GetContacts(new[] { (Guid?)u.Attribute("contact") ?? Guid.Empty }).FirstOrDefault(),
                 (bool?)u.Attribute("active") != false)).ToArray();
         }
 

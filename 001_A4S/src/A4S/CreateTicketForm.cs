@@ -185,9 +185,11 @@ namespace A4S
 
         private void LoadUsers()
         {
+            // A user with no linked contact has no name to offer and is left out.
             foreach (User u in _actApp.ActFramework.Users.ActiveUsers)
             {
-                cbOwner.Items.Add(u.Contact.ToString());
+                if (u.Contact != null)
+                    cbOwner.Items.Add(u.Contact.ToString());
             }
         }
 
