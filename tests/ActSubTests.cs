@@ -51,45 +51,58 @@ namespace Tests
             return host.Saved(table).Single(r => !r["id"].StartsWith("00000000-"));
         }
 
+        /// <summary>Runs with the cross-thread check on, as under a debugger.</summary>
         [Fact]
         public void CreateNewRecordsTheSaleAndSchedulesTheFollowUps()
         {
-            using (Host host = new Host())
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                host.Contact("Marie Tremblay");
-                string[] users = null;
-                Ui.Run(() => host.Find<ActSubSetupButton>().PerformClick(),
-                    Next(), Next(), Next(Details),
-                    Next(w =>
-                    {
-                        Ui.Named<CheckEdit>(w, "ckbCreateFollowups").Checked = true;
-                        users = Ui.Named<ComboBox>(w, "cbSched24").Items.Cast<string>().ToArray();
-                        foreach (string name in new[] { "cbSched24", "cbSched30", "cbSched10" })
-                            Ui.Named<ComboBox>(w, name).SelectedItem = "Chris Huffman";
-                    }),
-                    Ui.Answer(DialogResult.No), Next(), Saved, Next(), Press("Finish"));
+                using (Host host = new Host())
+                {
+                    host.Contact("Marie Tremblay");
+                    string[] users = null;
+                    bool nextWhileSaving = true;
+                    Ui.Run(() => host.Find<ActSubSetupButton>().PerformClick(),
+                        Next(), Next(), Next(Details),
+                        Next(w =>
+                        {
+                            Ui.Named<CheckEdit>(w, "ckbCreateFollowups").Checked = true;
+                            users = Ui.Named<ComboBox>(w, "cbSched24").Items.Cast<string>().ToArray();
+                            foreach (string name in new[] { "cbSched24", "cbSched30", "cbSched10" })
+                                Ui.Named<ComboBox>(w, name).SelectedItem = "Chris Huffman";
+                        }),
+                        Ui.Answer(DialogResult.No), Next(),
+                        Ui.On<ActSubSetupWizard>(w => nextWhileSaving = Ui.All<Button>(w).Single(b => b.Text == "Next >").Enabled && !Saved()),
+                        Saved, Next(), Press("Finish"));
 
-                Assert.Equal(new[] { "Welcome to the ACTSUB setup wizard", "Subscription Record Type", "Subscription Details", "Follow-ups", "Confirmation", "Creating ActSub Record", "Wizard Complete" }, pages);
-                Assert.Equal(new[] { "Chris Huffman", "Jack Dalton" }, users);
-                Assert.Equal("Customer", host.Saved("Contact").Single(c => c["id"] == Marie)["ID/Status"]);
-                Dictionary<string, string> software = New(host, "Software"), actSub = New(host, "ACTSUB");
-                Assert.Equal("ACT!SUB", software["SW Type"]);
-                Assert.Equal("5", software["Num Licenses"]);
-                Assert.Equal(249.95m, decimal.Parse(software["Total Price"]));
-                Assert.Equal(49.99m, decimal.Parse(software["Dollar Cost"]));
-                Assert.Equal(199.96m, decimal.Parse(software["Profit"]));
-                Assert.Equal("Quebec", software["Class"]);
-                Assert.Equal("French", software["Language"]);
-                Assert.Equal("A-1001", software["Order Number"]);
-                Assert.Equal(DateTime.Today.AddYears(1), DateTime.Parse(software["Renewal Date"]));
-                Assert.Equal(actSub["id"], software["ActSub"]);
-                Assert.Equal(Marie, software["contact"]);
-                Assert.Equal(TremblayConseil, actSub["company"]);
-                Assert.Equal("Quebec", actSub["End User"]);
-                Assert.Equal(249.95m, decimal.Parse(actSub["Total Price"]));
-                Assert.Equal(new[] { DateTime.Today.AddDays(2), DateTime.Today.AddDays(30), DateTime.Today.AddMonths(10) },
-                    host.Saved("Activity").Select(a => DateTime.Parse(a["Start Time"]).Date));
-                Assert.All(host.Saved("Activity"), a => Assert.Equal(new[] { "Call", "Chris Huffman", Marie }, new[] { a["Type"], a["Scheduled For"], a["contact"] }));
+                    Assert.False(nextWhileSaving);
+                    Assert.Equal(new[] { "Welcome to the ACTSUB setup wizard", "Subscription Record Type", "Subscription Details", "Follow-ups", "Confirmation", "Creating ActSub Record", "Wizard Complete" }, pages);
+                    Assert.Equal(new[] { "Chris Huffman", "Jack Dalton" }, users);
+                    Assert.Equal("Customer", host.Saved("Contact").Single(c => c["id"] == Marie)["ID/Status"]);
+                    Dictionary<string, string> software = New(host, "Software"), actSub = New(host, "ACTSUB");
+                    Assert.Equal("ACT!SUB", software["SW Type"]);
+                    Assert.Equal("5", software["Num Licenses"]);
+                    Assert.Equal(249.95m, decimal.Parse(software["Total Price"]));
+                    Assert.Equal(49.99m, decimal.Parse(software["Dollar Cost"]));
+                    Assert.Equal(199.96m, decimal.Parse(software["Profit"]));
+                    Assert.Equal("Quebec", software["Class"]);
+                    Assert.Equal("French", software["Language"]);
+                    Assert.Equal("A-1001", software["Order Number"]);
+                    Assert.Equal(DateTime.Today.AddYears(1), DateTime.Parse(software["Renewal Date"]));
+                    Assert.Equal(actSub["id"], software["ActSub"]);
+                    Assert.Equal(Marie, software["contact"]);
+                    Assert.Equal(TremblayConseil, actSub["company"]);
+                    Assert.Equal("Quebec", actSub["End User"]);
+                    Assert.Equal(249.95m, decimal.Parse(actSub["Total Price"]));
+                    Assert.Equal(new[] { DateTime.Today.AddDays(2), DateTime.Today.AddDays(30), DateTime.Today.AddMonths(10) },
+                        host.Saved("Activity").Select(a => DateTime.Parse(a["Start Time"]).Date));
+                    Assert.All(host.Saved("Activity"), a => Assert.Equal(new[] { "Call", "Chris Huffman", Marie }, new[] { a["Type"], a["Scheduled For"], a["contact"] }));
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 

@@ -333,10 +333,10 @@ namespace Norreren.ActSubSetupButton
             }
 
             // Runs when arriving at Confirmation, so the APFW question is asked again on every
-            // forward pass. Only a Yes changes the flag, so a later No leaves an earlier Yes in
-            // place.
+            // forward pass. Each pass sets the flag afresh, so a later No undoes an earlier Yes.
             if(e.Page == wpConfirm && e.Direction == Direction.Forward)
             {
+                bLinkToAPFW = false;
                 CustomEntityList<CustomSubEntity> lstAPRecords = GetAPFWRecord();
                 if (lstAPRecords != null && lstAPRecords.Count > 0)
                     if (MessageBox.Show("Do you wish to link to software records to the existing APFW record?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -359,8 +359,9 @@ namespace Norreren.ActSubSetupButton
             }
             else if (e.Page == wpProgress && e.Direction == Direction.Forward)
             {
-                // Moving to Progress starts the save. The completion page is locked until the
-                // worker finishes.
+                // Moving to Progress starts the save. Next stays locked on the progress page until
+                // the worker finishes, and the completion page is locked.
+                wpProgress.AllowNext = false;
                 completionWizardPage1.AllowBack = false;
                 completionWizardPage1.AllowNext = false;
 
@@ -379,10 +380,15 @@ namespace Norreren.ActSubSetupButton
 
         /// <summary>
         /// The short sleep and DoEvents let the log box repaint between steps. Each entry adds
-        /// about 50 ms.
+        /// about 50 ms. Called from the save worker, it runs on the form's thread.
         /// </summary>
         private void Log(string msg)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<string>(Log), msg);
+                return;
+            }
             tbLog.AppendText("[" + DateTime.Now.ToString() + "]: " + msg + Environment.NewLine);
             Thread.Sleep(50);
             Application.DoEvents();
@@ -561,11 +567,15 @@ namespace Norreren.ActSubSetupButton
                 Log("Error - " + ex.ToString());
             }
 
-            // Reached after success or error, so the user can always move on and read the log.
-            wpProgress.AllowNext = true;
-            wpProgress.AllowFinish = true;
+            // Reached after success or error, so the user can always move on and read the log. The
+            // page and the progress bar are set on the form's thread.
+            Invoke(new MethodInvoker(delegate
+            {
+                wpProgress.AllowNext = true;
+                wpProgress.AllowFinish = true;
 
-            progressBar1.Visible = false;
+                progressBar1.Visible = false;
+            }));
             Log("Please press Next to continue..");
         }
 
