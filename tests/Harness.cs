@@ -22,9 +22,16 @@ namespace Tests
         internal readonly string DatabasePath = Path.GetTempFileName();
         internal readonly HostForm Form;
 
-        internal Host()
+        /// <summary>Opens the host on a fresh copy of the demo database, changed first by edit.</summary>
+        internal Host(Action<XDocument> edit = null)
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demo-database.xml"), DatabasePath, true);
+            if (edit != null)
+            {
+                XDocument database = XDocument.Load(DatabasePath);
+                edit(database);
+                database.Save(DatabasePath);
+            }
             Ui.Messages.Clear();
             Form = HostForm.Open(DatabasePath);
             Form.Show();

@@ -1,9 +1,11 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using A4S;
 using Act.Framework.CustomEntities;
@@ -52,24 +54,39 @@ namespace Tests
             Ui.Run(() => host.Find<EVLEVANSupportButton>("Ticket").PerformClick(), new[] { fill }.Concat(then).ToArray());
         }
 
+        /// <summary>A step: closes the form once no message box is open over it.</summary>
+        private static readonly Func<bool> CloseWhenNoMessageIsOpen = () =>
+            !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible) && Ui.On<CreateTicketForm>(form => form.Close())();
+
+        /// <summary>Runs under a culture whose decimal separator is a comma.</summary>
         [Fact]
         public void CreatesANumberedServiceRecordLinkedToContactCompanyAndSupport()
         {
             TicketApiServer api = UseTicketApi(true);
-            using (Host host = new Host())
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                CreateTicket(host, "Marie Tremblay", "Printer sync fails", 1, Ui.Answer());
-                var ticket = host.Saved("Service").Single();
-                Assert.Equal(new[] { "Ticket #500 has been created." }, Ui.Messages);
-                Assert.Equal("500", ticket["Ticket Number"]);
-                Assert.Equal("Open", ticket["Status"]);
-                Assert.Equal("Jack Dalton", ticket["Ticket Owner"]);
-                Assert.Equal("Printer sync fails", ticket["Incident Description"]);
-                Assert.StartsWith("*** Jack Dalton *** ", ticket["Customer Notes"]);
-                Assert.Equal(DateTime.Today, DateTime.Parse(ticket["Incident Date"]).Date);
-                Assert.Equal(Marie, ticket["contact"]);
-                Assert.Equal(TremblayConseil, ticket["company"]);
-                Assert.Equal(BlockHours, ticket["Support"]);
+                using (Host host = new Host())
+                {
+                    CreateTicket(host, "Marie Tremblay", "Printer sync fails", 1, Ui.Answer());
+                    var ticket = host.Saved("Service").Single();
+                    Assert.Equal("0.1", ticket["Incident Duration"]);
+                    Assert.Equal(new[] { "Ticket #500 has been created." }, Ui.Messages);
+                    Assert.Equal("500", ticket["Ticket Number"]);
+                    Assert.Equal("Open", ticket["Status"]);
+                    Assert.Equal("Jack Dalton", ticket["Ticket Owner"]);
+                    Assert.Equal("Printer sync fails", ticket["Incident Description"]);
+                    Assert.StartsWith("*** Jack Dalton *** ", ticket["Customer Notes"]);
+                    Assert.Equal(DateTime.Today, DateTime.Parse(ticket["Incident Date"]).Date);
+                    Assert.Equal(Marie, ticket["contact"]);
+                    Assert.Equal(TremblayConseil, ticket["company"]);
+                    Assert.Equal(BlockHours, ticket["Support"]);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
             api.Stop();
         }
@@ -88,19 +105,26 @@ namespace Tests
             }
         }
 
+        /// <summary>The API down, then a duration that the Service table's Integer field can't
+        /// take: only the error is shown, nothing is saved and the form stays open.</summary>
         [Fact]
-        public void WithTheApiDownAndNoRowSelectedTheTicketHasNoNumberAndNoLink()
+        public void WithTheApiDownOrAFailedSaveNoTicketIsReportedOrSaved()
         {
             UseTicketApi(false);
             using (Host host = new Host())
             {
-                CreateTicket(host, "Marie Tremblay", "Printer sync fails", -1, Ui.Answer(), Ui.Answer());
-                Assert.StartsWith("Error while generating ticket number.", Ui.Messages[0]);
-                Assert.Equal("Ticket # has been created.", Ui.Messages[1]);
-                var ticket = host.Saved("Service").Single();
-                Assert.Equal("", ticket["Ticket Number"]);
-                Assert.False(ticket.ContainsKey("Support"));
+                CreateTicket(host, "Marie Tremblay", "Printer sync fails", -1, Ui.Answer(), CloseWhenNoMessageIsOpen);
+                Assert.StartsWith("Error while generating ticket number.", Ui.Messages.Single());
+                Assert.Empty(host.Saved("Service"));
             }
+            TicketApiServer api = UseTicketApi(true);
+            using (Host host = new Host(db => db.Descendants("field").Single(f => (string)f.Attribute("name") == "Incident Duration").SetAttributeValue("type", "Integer")))
+            {
+                CreateTicket(host, "Marie Tremblay", "Printer sync fails", -1, Ui.Answer(), CloseWhenNoMessageIsOpen);
+                Assert.Equal("Input string was not in a correct format.", Ui.Messages.Single());
+                Assert.Empty(host.Saved("Service"));
+            }
+            api.Stop();
         }
 
         [Fact]

@@ -295,9 +295,12 @@ namespace A4S
                     MessageBox.Show("Please fill out all the required fields.", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                // CreateTicket goes ahead even if GetNextTicketNumber returned "" after its own
-                // error box, so a ticket can be saved with no number.
+                // With no ticket number, or a save that failed, CreateTicket returns Guid.Empty as
+                // the ID after its own error box; nothing is reported as created and the form stays
+                // open.
                 TicketObject nextTicket = CreateTicket();
+                if (nextTicket.TicketId == Guid.Empty)
+                    return;
                 // Linking needs the saved record's ID, so it runs after CreateTicket has called
                 // Update.
                 AttachToSupportRecord(nextTicket.TicketId);
@@ -338,8 +341,8 @@ namespace A4S
         }
         public void AttachServiceToSupportRecord(Guid serviceid, Guid supportid)
         {
-            // Assumes the ID matches a saved service record; with Guid.Empty (a failed
-            // CreateServiceRecord) indexing [0] can throw, which btnCreate_Click reports.
+            // Assumes the ID matches a saved service record; otherwise indexing [0] throws, which
+            // btnCreate_Click reports.
             CustomEntityList<CustomSubEntity> ces = ServiceCustomTable.GetCustomEntitiesByID(new SortCriteria[] { }, new Guid[] { serviceid });
             CustomSubEntity se = ces[0];
             if (supportid == Guid.Empty)
@@ -353,6 +356,9 @@ namespace A4S
         {
             TicketObject TicketInfo = new TicketObject();
             string sTicketNumber = GetNextTicketNumber();
+            // Without a number no ticket is saved and TicketId stays Guid.Empty.
+            if (sTicketNumber == "")
+                return TicketInfo;
             TicketInfo.TicketId = CreateServiceTicket(sTicketNumber, "Medium", "Project");
             TicketInfo.TicketNumber = sTicketNumber;
             return TicketInfo;
@@ -439,8 +445,8 @@ namespace A4S
                 this.WriteStringToAct(DateTime.Now.ToString(), cefdSRIncidentDate, se);
                 this.WriteStringToAct(Description, cefdSRIncidentDescription, se);
                 // Initial duration 0.1 goes through the numeric branch when the field is Decimal
-                // or Currency.
-                this.WriteStringToAct("0.1", cefdSRIncidentDuration, se);
+                // or Currency; it is written in the current culture, which Convert.ToDecimal reads.
+                this.WriteStringToAct(0.1m.ToString(), cefdSRIncidentDuration, se);
                 this.WriteStringToAct(TicketNumber, cefdSRTicketNumber, se);
                 this.WriteStringToAct(cbOwner.Text, cefdSRTicketOwner, se);
                 this.WriteStringToAct("New", cefdSRStatus, se);
@@ -492,7 +498,7 @@ namespace A4S
             {
                 MessageBox.Show("Error while generating ticket number. Please ensure the corrent API endpoint URL and passcode are provided. " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // Any failure returns "" after showing a message; callers are not told otherwise.
+            // Any failure returns "" after showing a message.
             return "";
         }
 
