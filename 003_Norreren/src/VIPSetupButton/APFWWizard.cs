@@ -12,11 +12,12 @@ namespace VIPSetupButton
         protected override void OnClick(EventArgs e)
         {
             // Each click opens a new wizard modally, handing it the running Act! application
-            // instance.
-            new Norreren.APFWWizard.APFWWizard()
+            // instance, and disposes it once closed.
+            using (Norreren.APFWWizard.APFWWizard wizard = new Norreren.APFWWizard.APFWWizard()
             {
                 _actApp = ActApplication.Instance
-            }.ShowDialog();
+            })
+                wizard.ShowDialog();
         }
     }
 }

@@ -156,19 +156,19 @@ namespace Norreren.APFWWizard
             GetCustomTable();
         }
         /// <summary>
-        /// TableName is not passed on, so this overload always loads the default "APFW" table.
+        /// Loads the named table in place of the default "APFW" table.
         /// </summary>
         public CustomTableManager(ref ActFramework actFwk, string TableName)
         {
             LoadedCustomTable = true;
             LoadedFields = true;
             _actFwk = actFwk;
-            GetCustomTable();
+            GetCustomTable(TableName);
         }
         private void GetCustomTable(string TableName= "APFW")
         {
-            // If the main table or its manager is missing, loading stops before the Software and
-            // Support tables and their field descriptors are read.
+            // If the main table, its manager or the Software table is missing, loading stops before
+            // the field descriptors are read.
             cedAPFWCustomTable = _actFwk.CustomEntities.GetEntityDescriptor(TableName);
             if (cedAPFWCustomTable == null)
             {
@@ -183,8 +183,11 @@ namespace Norreren.APFWWizard
             }
             // Software
             cedSWCustomTable = _actFwk.CustomEntities.GetEntityDescriptor("Software");
-            // Unlike the main table, no null check is made here, so a missing "Software" table is
-            // not detected until its descriptor lookups below run.
+            if (cedSWCustomTable == null)
+            {
+                LoadedCustomTable = false;
+                return;
+            }
             _SWTable = _actFwk.CustomEntities.GetSubEntityManager<CustomSubEntity>(cedSWCustomTable);
             // Support
             cedSupportCustomTable = _actFwk.CustomEntities.GetEntityDescriptor("Support");
