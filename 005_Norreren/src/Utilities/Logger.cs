@@ -124,7 +124,7 @@ namespace Norreren.Utilities
             {
                 // Bare newlines become CRLF so multi-line text such as stack traces shows
                 // correctly in Notepad.
-                text = text.Replace("\n", "\r\n");
+                text = text.Replace("\r\n", "\n").Replace("\n", "\r\n");
                 DateTime dt = DateTime.Now;
                 string logLevelText = "[-" + level.ToString() + "-]: ";
                 string initialText = "[" + dt.ToShortDateString() + " " + dt.ToLongTimeString() + "]:\t";

@@ -76,7 +76,10 @@ namespace Norreren.Util.ContactRegion
                 _actApp.RegisterCommand(urn, new CommandHandler(Handler), RegisterType.ContextMenu);
                 cmdControl.AddSubItem(cmdMenu);
             }
-            catch { }
+            catch (Exception exp)
+            {
+                logger.Log(exp.ToString(), Norreren.Utilities.LogLevel.ERROR);
+            }
         }
 
         private bool MenuItemExists(string urn)
@@ -87,7 +90,7 @@ namespace Norreren.Util.ContactRegion
         private string GetParentControlURN(string urn)
         {
             // The parent is everything before the last slash, e.g. "a/b/c" gives "a/b"; a URN with
-            // no slash makes Substring throw, which AddMenuItem's catch hides.
+            // no slash makes Substring throw, which AddMenuItem's catch logs.
             return urn.Substring(0, urn.LastIndexOf("/"));
         }
 
@@ -122,10 +125,11 @@ namespace Norreren.Util.ContactRegion
             // only fills an empty Region.
             if (MessageBox.Show(currentOpportunities.Count + " Opportunities' Region field will be modified and existing values will be overwritten. Continue?", Resource.AddonTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
+                int iErrors = 0;
                 foreach (Opportunity CurrentOpp in currentOpportunities)
                 {
                     // Each opportunity has its own try block, so one failing record is logged and
-                    // the loop continues with the next.
+                    // counted, and the loop continues with the next.
                     try
                     {
                         logger.Log("Processing OPP: " + CurrentOpp.ToString());
@@ -145,9 +149,10 @@ namespace Norreren.Util.ContactRegion
                     catch (Exception exp)
                     {
                         logger.Log(exp.ToString(), Norreren.Utilities.LogLevel.ERROR);
+                        iErrors++;
                     }
                 }
-                MessageBox.Show("Finished processing Opportunities.", Resource.AddonTitle,
+                MessageBox.Show("Finished processing Opportunities." + (iErrors > 0 ? " " + iErrors + " could not be updated; see the log file." : ""), Resource.AddonTitle,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
