@@ -114,13 +114,19 @@ namespace Tests
         {
             return () =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                Form box = OpenMessageBox();
                 if (box == null)
                     return false;
                 Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                 box.DialogResult = result;
                 return true;
             };
+        }
+
+        /// <summary>The message box now open, or null.</summary>
+        internal static Form OpenMessageBox()
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
         }
 
         /// <summary>A step: acts on the open form of that type. The action is posted, so that a

@@ -56,7 +56,7 @@ namespace Tests
 
         /// <summary>A step: closes the form once no message box is open over it.</summary>
         private static readonly Func<bool> CloseWhenNoMessageIsOpen = () =>
-            !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm" && f.Visible) && Ui.On<CreateTicketForm>(form => form.Close())();
+            Ui.OpenMessageBox() == null && Ui.On<CreateTicketForm>(form => form.Close())();
 
         /// <summary>Runs under a culture whose decimal separator is a comma.</summary>
         [Fact]
