@@ -319,8 +319,8 @@ namespace A4S
             {
                 // The table is only a guard: when the contact and its company have no support
                 // records, the grid selection is ignored and nothing is linked.
-                DataTable s = FindContactSupportRecords(CurrentContact);
-                if (s != null && s.Rows.Count > 0)
+                DataTable records = FindContactSupportRecords(CurrentContact);
+                if (records != null && records.Rows.Count > 0)
                 {
                     DataGridViewSelectedRowCollection selectedrows = dgv.SelectedRows;
                     Guid supportid = Guid.Empty;
