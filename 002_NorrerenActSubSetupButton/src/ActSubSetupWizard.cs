@@ -140,7 +140,7 @@ namespace Norreren.ActSubSetupButton
             return lsPicklists.ToArray();
         }
 
-        private void VIPSetupWizard_Load(object sender, EventArgs e)
+        private void ActSubSetupWizard_Load(object sender, EventArgs e)
         {
             // The wizard reads the current contact again each time it needs it and does not keep
             // this reference, so every step uses whichever contact is current at that moment.
@@ -153,27 +153,26 @@ namespace Norreren.ActSubSetupButton
             cbRenewalStatus.Items.AddRange(GetPicklistItems("ACTSUB Renewal"));
 
 
+            string country = "";
             string province = "";
-            string province2 = "";
-            // province2 holds the Province field and province holds the Country field. GetCFD
-            // returns null for an unknown field, and GetCFDValue then throws on the null
+            // GetCFD returns null for an unknown field, and GetCFDValue then throws on the null
             // descriptor.
-            province2 = GetCFDValue(GetCFD("Province"), ct);
-            province = GetCFDValue(GetCFD("Country"), ct);
+            province = GetCFDValue(GetCFD("Province"), ct);
+            country = GetCFDValue(GetCFD("Country"), ct);
             // Country is checked first, so a USA contact is never classed Quebec. Quebec is
             // checked before Canada so it takes priority. FindString returns -1 when the item is
             // absent, which leaves Class unselected.
-            if(province.ToLower() == "usa" || province.ToLower() == "united states")
+            if(country.ToLower() == "usa" || country.ToLower() == "united states")
             {
                 cbClass.SelectedIndex = cbClass.FindString("USA");
             }
             else
             {
-                if(province2.ToLower() == "qc" || province2.ToLower() == "quebec" || province2.ToLower() == "québec")
+                if(province.ToLower() == "qc" || province.ToLower() == "quebec" || province.ToLower() == "québec")
                 {
                     cbClass.SelectedIndex = cbClass.FindString("Quebec");
                 }
-                else if(province.ToLower() == "canada")
+                else if(country.ToLower() == "canada")
                 {
                     cbClass.SelectedIndex = cbClass.FindString("CAN-Anglo");
                 }
@@ -374,8 +373,7 @@ namespace Norreren.ActSubSetupButton
         private CustomEntityList<CustomSubEntity> GetAPFWRecord()
         {
             Contact ct = _actApp.ApplicationState.CurrentContact;
-            CustomEntityList<CustomSubEntity> lstAPRecords = _APFWTable.GetCustomSubEntities(ct);
-            return lstAPRecords;
+            return _APFWTable.GetCustomSubEntities(ct);
         }
 
         /// <summary>
@@ -404,13 +402,13 @@ namespace Norreren.ActSubSetupButton
             try
             {
                 #region Write contact fields
-                ContactFieldDescriptor cfdSpecial1 = GetCFD("ID/Status");
-                ContactFieldDescriptor cfdSpecial2 = GetCFD("VIP");
+                ContactFieldDescriptor cfdIDStatus = GetCFD("ID/Status");
+                ContactFieldDescriptor cfdVIP = GetCFD("VIP");
                 Contact ct = _actApp.ApplicationState.CurrentContact;
 
                 // Needs a contact field displayed as "ID/Status". If it is missing, GetCFD returns
                 // null and the resulting exception ends the whole run here.
-                cfdSpecial1.SetValue(ct, "Customer");
+                cfdIDStatus.SetValue(ct, "Customer");
                 ct.Update();
                 #endregion
                 #region Software Record
@@ -898,7 +896,7 @@ namespace Norreren.ActSubSetupButton
             CalculateDollarCost();
         }
 
-        private void checkEdit1_CheckedChanged(object sender, EventArgs e)
+        private void ckbCreateFollowups_CheckedChanged(object sender, EventArgs e)
         {
             grpFollowups.Enabled = ckbCreateFollowups.Checked;
         }
@@ -1609,7 +1607,7 @@ namespace Norreren.ActSubSetupButton
             this.ckbCreateFollowups.Properties.Caption = "Create follow-up activities";
             this.ckbCreateFollowups.Size = new Size(269, 20);
             this.ckbCreateFollowups.TabIndex = 5;
-            this.ckbCreateFollowups.CheckedChanged += new EventHandler(this.checkEdit1_CheckedChanged);
+            this.ckbCreateFollowups.CheckedChanged += new EventHandler(this.ckbCreateFollowups_CheckedChanged);
             // 
             // grpFollowups
             // 
@@ -1727,7 +1725,7 @@ namespace Norreren.ActSubSetupButton
             this.Ribbon = this.ribbonControl1;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "ACTSUB Setup Wizard";
-            this.Load += new EventHandler(this.VIPSetupWizard_Load);
+            this.Load += new EventHandler(this.ActSubSetupWizard_Load);
             ((ISupportInitialize)(this.wizardControl1)).EndInit();
             this.wizardControl1.ResumeLayout(false);
             this.welcomeWizardPage1.ResumeLayout(false);

@@ -21,8 +21,8 @@ namespace Norreren.ActSubSetupButton
         /// Static, so every instance shares the framework last passed to a constructor.
         /// </summary>
         private static ActFramework _actFwk;
-        CustomEntityDescriptor cedAPFWCustomTable;
-        CustomSubEntityManager<CustomSubEntity> APFWCustomTable;
+        CustomEntityDescriptor cedCustomTable;
+        CustomSubEntityManager<CustomSubEntity> CustomTable;
         public bool LoadedCustomTable { get; private set; }
         public bool LoadedFields { get; private set; }
         
@@ -44,15 +44,15 @@ namespace Norreren.ActSubSetupButton
         private void GetCustomTable(string TableName = "Support")
         {
             // If the descriptor or the sub-entity manager is missing, LoadedCustomTable is cleared
-            // and APFWCustomTable stays null.
-            cedAPFWCustomTable = _actFwk.CustomEntities.GetEntityDescriptor(TableName);
-            if (cedAPFWCustomTable == null)
+            // and CustomTable stays null.
+            cedCustomTable = _actFwk.CustomEntities.GetEntityDescriptor(TableName);
+            if (cedCustomTable == null)
             {
                 LoadedCustomTable = false;
                 return;
             }
-            APFWCustomTable = _actFwk.CustomEntities.GetSubEntityManager<CustomSubEntity>(cedAPFWCustomTable);
-            if (APFWCustomTable == null)
+            CustomTable = _actFwk.CustomEntities.GetSubEntityManager<CustomSubEntity>(cedCustomTable);
+            if (CustomTable == null)
             {
                 LoadedCustomTable = false;
                 return;
@@ -112,7 +112,7 @@ namespace Norreren.ActSubSetupButton
                             {
                                 // DateTime.Parse follows the current culture, so "03/04/2020"
                                 // gives March 4 or April 3 depending on locale.
-                                DateTime? d = new DateTime?(DateTime.Parse(Value));
+                                DateTime? d = DateTime.Parse(Value);
                                 FD.SetValue(en, d);
                             }
                             catch (Exception)
@@ -192,14 +192,14 @@ namespace Norreren.ActSubSetupButton
         }
 
         /// <summary>
-        /// Any exception here, such as when the table never loaded and APFWCustomTable is null, is
+        /// Any exception here, such as when the table never loaded and CustomTable is null, is
         /// treated as not found: LoadedFields is cleared and null is returned.
         /// </summary>
         public CustomEntityFieldDescriptor GetCFD(string DisplayName)
         {
             try
             {
-                foreach (CustomEntityFieldDescriptor fd in APFWCustomTable.GetCustomEntityFieldDescriptors())
+                foreach (CustomEntityFieldDescriptor fd in CustomTable.GetCustomEntityFieldDescriptors())
                 {
                     if (fd.DisplayName.ToLower() == DisplayName.ToLower())
                     {
