@@ -48,8 +48,7 @@ namespace Norreren.APFWWizard
             switch (type)
             {
                 case RecordType.Contact:
-                    MutableEntityFieldDescriptor[] fdsA = _actFwk.Contacts.GetContactFieldDescriptors();
-                    mefd = fdsA;
+                    mefd = _actFwk.Contacts.GetContactFieldDescriptors();
                     break;
                 case RecordType.Company:
                     mefd = _actFwk.Companies.GetCompanyFieldDescriptors();
@@ -252,7 +251,7 @@ namespace Norreren.APFWWizard
                         {
                             // DateTime.Parse follows the current culture, so "03/04/2020" means 3
                             // April or 4 March depending on the machine settings.
-                            DateTime? v = (DateTime?)DateTime.Parse(Value);
+                            DateTime? v = DateTime.Parse(Value);
                             FD.SetValue(en, v);
                         }
                         catch (Exception)
@@ -341,7 +340,7 @@ namespace Norreren.APFWWizard
         {
             // A failed or empty parse returns a non-null DateTime.MinValue rather than null, so
             // callers cannot tell a bad input from a parsed date by checking for null.
-            DateTime? rval = new DateTime?(default(DateTime));
+            DateTime? rval = new DateTime();
             try
             {
                 if (String.IsNullOrEmpty(Value)) return rval;
