@@ -20,11 +20,11 @@ namespace CustomControl
         ContactFieldDescriptor cfdProvince;
         MutableEntityFieldDescriptor ofdRegion;
 
-        private ActApplication a;
+        private ActApplication actApp;
         public ActApplication _actApp
         {
-            get { return a; }
-            set { a = value; }
+            get { return actApp; }
+            set { actApp = value; }
         }
 
         protected override void OnClick(EventArgs e)
@@ -77,8 +77,8 @@ namespace CustomControl
         /// Maps a null field value to an empty string so callers can test with IsNullOrEmpty.
         /// </summary>
         string GetFDValue(MutableEntityFieldDescriptor fd, Entity en) {
-            object _test = fd.GetValue(en);
-            return (_test == null) ? "" : _test.ToString();
+            object value = fd.GetValue(en);
+            return (value == null) ? "" : value.ToString();
         }
         /// <summary>
         /// Returns the first match, or null when no contact field has this display name.

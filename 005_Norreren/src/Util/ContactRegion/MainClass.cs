@@ -213,9 +213,9 @@ namespace Norreren.Util.ContactRegion
         private MutableEntityFieldDescriptor GetOfd(string displayName)
         {
 
-            MutableEntityFieldDescriptor[] contactSchema = _actApp.ActFramework.Opportunities.GetMutableEntityFieldDescriptors();
+            MutableEntityFieldDescriptor[] opportunitySchema = _actApp.ActFramework.Opportunities.GetMutableEntityFieldDescriptors();
 
-            foreach (MutableEntityFieldDescriptor d in contactSchema)
+            foreach (MutableEntityFieldDescriptor d in opportunitySchema)
             {
                 if (d.DisplayName.ToLower() == displayName.ToLower())
                     return d;
