@@ -6,10 +6,11 @@ using Wizard = Norreren.APFWWizard.APFWWizard;
 
 namespace Tests
 {
-    /// <summary>J4: the APFW wizard, opened by its button.</summary>
+    /// <summary>The APFW wizard, opened by its button.</summary>
     public class APFWWizardTests
     {
         private const string Marie = "00000000-0000-0000-0001-000000000004";
+        private const string TremblayConseil = "00000000-0000-0000-0002-000000000002";
 
         private static Func<bool> Press(string button, Action<Wizard> fill = null)
         {
@@ -44,7 +45,7 @@ namespace Tests
                 var apfw = host.Saved("APFW").Single(r => !r["id"].StartsWith("00000000-"));
                 Assert.Equal("5", apfw["License QTY"]);
                 Assert.Equal(Marie, apfw["contact"]);
-                Assert.Equal("00000000-0000-0000-0002-000000000002", apfw["company"]);
+                Assert.Equal(TremblayConseil, apfw["company"]);
                 Assert.Equal(new[] { apfw["id"], apfw["id"] }, host.Saved("Software").Where(s => s["contact"] == Marie && s["SW Type"].StartsWith("ACT!")).Select(s => s["APFW"]));
             }
         }

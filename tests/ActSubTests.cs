@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J2 and J3: the ActSub setup wizard, walked page by page from its button.</summary>
+    /// <summary>The ActSub setup wizard, walked page by page from its button.</summary>
     public class ActSubTests
     {
         private const string Marie = "00000000-0000-0000-0001-000000000004";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J5, J6 and J7: an opportunity's Region from its first contact's Province.</summary>
+    /// <summary>An opportunity's Region from its first contact's Province.</summary>
     public class RegionTests
     {
         private const string Urn = "act-ui://com.act/application/menus/tools/KS:CR.Region";

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1: the Ticket button's Create Ticket form and the ticket web API.</summary>
+    /// <summary>The Ticket button's Create Ticket form and the ticket web API.</summary>
     public class TicketTests
     {
         private const string Marie = "00000000-0000-0000-0001-000000000004";
